@@ -1,0 +1,17 @@
+using UnityEngine;
+using System.Collections;
+
+public class AudioDestroy : MonoBehaviour {
+	
+	void onbe () {
+		StartCoroutine ("DestroyMusic");		
+	}
+	
+	/// <summary>
+	/// Returns the object to the pool one second after the coroutine starts.
+	/// </summary>
+	IEnumerator DestroyMusic () {
+		yield return new WaitForSeconds(1.0f);
+		GameObjectPool.Unspawn(gameObject);
+	}
+}
