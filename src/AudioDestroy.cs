@@ -3,7 +3,7 @@ using System.Collections;
 
 public class AudioDestroy : MonoBehaviour {
 	
-	void onbe () {
+	void OnEnable () {
 		StartCoroutine ("DestroyMusic");		
 	}
 	

@@ -25,7 +25,7 @@ public List<GameObject> startBulletPos = new List<GameObject>();
 	GlobalManager manager;
 	
 	void Awake () {
-		manager = GetComponent<GlobalManager>();
+		manager = FindObjectOfType<GlobalManager>();
 		// Boss levels 4, 8, 12, 16 and 20 override life; any other level keeps the inspector
 		// value.
 		if(PlayerPrefs.GetInt("Level") == 4){

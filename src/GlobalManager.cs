@@ -59,6 +59,12 @@ public class GlobalManager : MonoBehaviour {
         armor_img.fillAmount = 1;
         stars.text = PlayerPrefs.GetInt("Money").ToString();
     }
+
+    void Start() {
+        //Босс на уровнях 4, 8, 12, 16 и 20
+        if (PlayerPrefs.GetInt("Level") % 4 == 0 && PlayerPrefs.GetInt("Level") > 0 && PlayerPrefs.GetInt("Level") <= 20)
+            createBoss.CreateBoss(PlayerPrefs.GetInt("Level"));
+    }
 	
     //смена очков
     public static void ChangeStars() {

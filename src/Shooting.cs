@@ -155,8 +155,8 @@ public class Shooting : MonoBehaviour {
 				Bullets bul = shot.GetComponent<Bullets>();
 				bul.canvas = canvas; // отсылаем, в полёте пули
 				bul.nameBullet = weapon.ToString(); // задаем имя оружия
-				bul.crit = PlayerPrefs.GetFloat("Crit"); // вероятность критического попадания
-				bul.accur = PlayerPrefs.GetFloat("Accur"); // точность попадания
+				bul.crit = PlayerPrefs.GetInt("BonusCrit"); // вероятность критического попадания
+				bul.accur = 50 + PlayerPrefs.GetInt("BonusAccuracy"); // точность попадания
 				// обновляем урон и скорость патронов
 				if (bul.curDamage > 0) { bul.damage = bul.curDamage * bonus; }
 				if (bul.curSpeed > 0) { bul.speed = bul.curSpeed * bonus; }

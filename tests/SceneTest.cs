@@ -1,0 +1,65 @@
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts with no prefs, a seeded Random and English, in its own prefs file.
+/// </summary>
+public abstract class SceneTest
+{
+    static SceneTest()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
+    }
+
+    protected SceneTest()
+    {
+        PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(1);
+        CultureInfo.CurrentUICulture = new CultureInfo("en");
+    }
+
+    protected static void Frames(int count, float deltaTime = 1f / 60f)
+    {
+        for (int i = 0; i < count; i++) Engine.Step(deltaTime);
+    }
+
+    /// <summary>
+    /// Scene 0 routes by Learn_buy, then the hangar it loads is built.
+    /// </summary>
+    protected static Scenes.Hangar Hangar(int learnBuy = 1)
+    {
+        PlayerPrefs.SetInt("Learn_buy", learnBuy);
+        Engine.Load(Scenes.Start);
+        Scenes.Hangar h = null;
+        Engine.Load(() => h = Scenes.BuildHangar());
+        Frames(1);
+        return h;
+    }
+
+    /// <summary>
+    /// A level with a chosen ship (life 500, armor 200) and the given weapons, one frame in.
+    /// </summary>
+    protected static Scenes.Level Level(int level, params string[] weapons)
+    {
+        PlayerPrefs.SetInt("Level", level);
+        PlayerPrefs.SetString("ShipName", "Ship_1");
+        PlayerPrefs.SetFloat("AllLife", 500f);
+        PlayerPrefs.SetFloat("AllArmor", 200f);
+        PlayerPrefs.SetInt("NumberWeapons", weapons.Length);
+        for (int i = 0; i < weapons.Length; i++)
+        {
+            PlayerPrefs.SetString("WeaponName_" + (i + 1), weapons[i]);
+            PlayerPrefs.SetInt("Weapon_" + (i + 1), 1);
+        }
+        Scenes.Level l = null;
+        Engine.Load(() => l = Scenes.BuildLevel());
+        Frames(1);
+        return l;
+    }
+}
