@@ -140,10 +140,13 @@ public static class Scenes
         foreach (var name in Achievements)
         {
             var entry = Make(name, achievements);
-            entry.AddComponent<Image>();
+            var grey = new Color(0.5f, 0.5f, 0.5f, 1f);
+            entry.AddComponent<Image>().color = grey;
             Picture("Icon", entry, name);
-            Picture("Center", entry, "center");
-            Label("Label", Picture("Badge", entry, "badge").gameObject, name == "Achive_boss" ? "0/1" : name == "Achive_stars_1" ? "0/10" : "0/100");
+            Picture("Center", entry, "center").color = grey;
+            var badge = Picture("Badge", entry, "badge");
+            badge.color = grey;
+            Label("Label", badge.gameObject, name == "Achive_boss" ? "0/1" : name == "Achive_stars_1" ? "0/10" : "0/100");
             h.achievements.Add(entry.AddComponent<Achivements>());
         }
 

@@ -62,4 +62,31 @@ public abstract class SceneTest
         Frames(1);
         return l;
     }
+
+    protected static GameObject Spawn(Scenes.Level l, string prefab, float x, float y)
+    {
+        return GameObjectPool.Spawn(l.prefabs[prefab], new Vector3(x, y, 0f), Quaternion.identity);
+    }
+
+    /// <summary>
+    /// An enemy flying left, set up as CreateEnemy sets up the ones it spawns.
+    /// </summary>
+    protected static EnemyParameters Enemy(Scenes.Level l, string prefab, float x, float y)
+    {
+        var enemy = Spawn(l, prefab, x, y).GetComponent<EnemyParameters>();
+        enemy.transform.eulerAngles = new Vector3(0f, 0f, 180f);
+        l.createEnemy.SetUpWeaponMethod(enemy);
+        enemy.hero = l.hero;
+        return enemy;
+    }
+
+    /// <summary>
+    /// A bullet of that prefab where the player is, one frame on.
+    /// </summary>
+    protected static Bullets Shot(Scenes.Level l, string prefab, float x, float y)
+    {
+        var bullet = Spawn(l, prefab, x, y).GetComponent<Bullets>();
+        bullet.canvas = GameObject.Find("Canvas");
+        return bullet;
+    }
 }

@@ -26,9 +26,16 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Component
         {
+            var all = FindObjectsOfType<T>();
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            var list = new List<T>();
             foreach (var c in Engine.ActiveComponents())
-                if (c is T t) return t;
-            return null;
+                if (c is T t) list.Add(t);
+            return list.ToArray();
         }
 
         internal Object ShallowCopy()
