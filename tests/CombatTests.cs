@@ -81,7 +81,7 @@ public class CombatTests : SceneTest
         Assert.False(bullet.gameObject.activeSelf);
         Assert.Equal(new[] { "crit" }, PopUps());
         Assert.Equal(1, PlayerPrefs.GetInt("Achive_crit_1"));
-        var meteor = Spawn(l, "Meteor", -2f, 3f).transform.GetChild(1).GetComponent<MeteorParam>();
+        var meteor = Meteor(l, -2f, 3f);
         bullet = Shot(l, "Bullet_blaster_2", -2f, 3f);
         bullet.crit = 0f;
         bullet.accur = 0f;

@@ -81,6 +81,17 @@ public abstract class SceneTest
     }
 
     /// <summary>
+    /// A meteor's rock, wired as CreateMeteor wires the ones it spawns.
+    /// </summary>
+    protected static MeteorParam Meteor(Scenes.Level l, float x, float y)
+    {
+        var rock = Spawn(l, "Meteor", x, y).transform.GetChild(1).GetComponent<MeteorParam>();
+        rock.canvas = GameObject.Find("Canvas");
+        rock.hero = l.hero;
+        return rock;
+    }
+
+    /// <summary>
     /// A bullet of that prefab where the player is, one frame on.
     /// </summary>
     protected static Bullets Shot(Scenes.Level l, string prefab, float x, float y)
