@@ -23,10 +23,10 @@ public class LevelTests : SceneTest
         Assert.Equal("100%", l.health.text);
         Assert.Equal("100%", l.armor.text);
         Assert.Equal("2:59", l.timer.text);
-        Frames(1, 55.5f);
-        Assert.Equal("2:04", l.timer.text);
-        Frames(1, 60f);
-        Assert.Equal("1:04", l.timer.text);
+        Frames(1, 179.2f - 125.2f + 59f / 60f);
+        Assert.Equal("2:05", l.timer.text);
+        Frames(1, 64.7f);
+        Assert.Equal("1:00", l.timer.text);
     }
 
     [Fact]
@@ -94,6 +94,7 @@ public class LevelTests : SceneTest
                 Object.FindObjectsOfType<MeteorParam>().Where(m => !m.isLittle)));
             spawns += now.Count(c => !active.Contains(c));
             active = now;
+            if (spawns > 60) break;
         }
         Assert.InRange(spawns, 30, 60);
     }

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,9 +23,16 @@ public abstract class SceneTest
         CultureInfo.CurrentUICulture = new CultureInfo("en");
     }
 
+    /// <summary>
+    /// Runs the frames; spawns that pile up past any level's pace fail the test at once.
+    /// </summary>
     protected static void Frames(int count, float deltaTime = 1f / 60f)
     {
-        for (int i = 0; i < count; i++) Engine.Step(deltaTime);
+        for (int i = 0; i < count; i++)
+        {
+            Engine.Step(deltaTime);
+            Assert.True(UnityEngine.Object.FindObjectsOfType<EnemyParameters>().Length < 100, "enemies pile up");
+        }
     }
 
     /// <summary>
