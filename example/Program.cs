@@ -123,7 +123,7 @@ public static class Program
         Engine.Load(() => l = Scenes.BuildLevel());
         Console.WriteLine("level " + level + ", ship " + PlayerPrefs.GetString("ShipName") + ", modules on: "
             + string.Join(" ", Scenes.Moduls.Where(m => PlayerPrefs.GetString(m) == "yes")));
-        var boss = level < l.bosses.Count ? l.bosses[level] : null;
+        var boss = level < l.createEnemy.bosses.Count ? l.createEnemy.bosses[level] : null;
         for (int frame = 1; frame <= 60 * 200 && !l.winPanel.activeSelf && !l.losePanel.activeSelf; frame++)
         {
             float y = Screen.height * (0.5f + 0.4f * (float)Math.Sin(frame / 90.0));

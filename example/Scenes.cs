@@ -36,7 +36,6 @@ public static class Scenes
         public CreateMeteor createMeteor;
         public GameObject winPanel, losePanel, lowHP;
         public Text timer, health, armor, stars, fps;
-        public List<GameObject> bosses = new List<GameObject>();
         public Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
     }
 
@@ -362,7 +361,6 @@ public static class Scenes
         // The boss starts a volley every frame, so its own bullet is a light one.
         var bossBullet = Bullet("BossBullet", "enemy", 1f, 6f, p);
         for (int i = 0; i <= 20; i++) l.createEnemy.bosses.Add(i > 0 && i % 4 == 0 ? Boss(i, bossBullet, canvas, p) : null);
-        l.bosses = l.createEnemy.bosses;
 
         Border("Border_up", 0f, 5.2f, 40f, 0.4f);
         Border("Border_dawn", 0f, -5.2f, 40f, 0.4f);

@@ -106,7 +106,7 @@ public class CombatTests : SceneTest
         Assert.Equal(20f, enemy.life);
         l = Level(4);
         PlayerPrefs.SetString("Antidestroyer", "yes");
-        var boss = l.bosses[4].GetComponent<BossParameters>();
+        var boss = l.createEnemy.bosses[4].GetComponent<BossParameters>();
         var shot = Shot(l, "Bullet_railgun_1", boss.transform.position.x, 0f);
         Frames(1);
         Assert.Equal(940f, boss.life);

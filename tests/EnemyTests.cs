@@ -118,7 +118,7 @@ public class EnemyTests : SceneTest
     public void TheBossFiresVolleysAndItsDeathWinsTwoSecondsLater()
     {
         var l = Level(4);
-        var boss = l.bosses[4].GetComponent<BossParameters>();
+        var boss = l.createEnemy.bosses[4].GetComponent<BossParameters>();
         l.hero.isGod = true;
         Frames(60);
         var volley = Object.FindObjectsOfType<Bullets>().Where(b => b.name == "BossBullet").ToList();

@@ -126,15 +126,15 @@ public class LevelTests : SceneTest
     public void BossLevelsBringOutTheirBoss()
     {
         var l = Level(8);
-        var boss = l.bosses[8].GetComponent<BossParameters>();
+        var boss = l.createEnemy.bosses[8].GetComponent<BossParameters>();
         Assert.True(boss.gameObject.activeSelf);
         Assert.Equal(2000f, boss.life);
-        Assert.False(l.bosses[4].activeSelf);
+        Assert.False(l.createEnemy.bosses[4].activeSelf);
         l.hero.transform.position = boss.transform.position;
         Frames(2);
         Assert.True(l.losePanel.activeSelf);
         l = Level(5);
-        Assert.DoesNotContain(l.bosses, b => b != null && b.activeSelf);
+        Assert.DoesNotContain(l.createEnemy.bosses, b => b != null && b.activeSelf);
     }
 
     [Fact]
