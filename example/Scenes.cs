@@ -358,8 +358,7 @@ public static class Scenes
         l.createEnemy.raryEnemy_laser.Add(LaserBot(p));
         p["LaserBot"] = l.createEnemy.raryEnemy_laser[0];
         l.createEnemy.boss_place = Make("BossPlace", null, 6f, 0f).transform;
-        // The boss starts a volley every frame, so its own bullet is a light one.
-        var bossBullet = Bullet("BossBullet", "enemy", 1f, 6f, p);
+        var bossBullet = Bullet("BossBullet", "enemy", 25f, 6f, p);
         for (int i = 0; i <= 20; i++) l.createEnemy.bosses.Add(i > 0 && i % 4 == 0 ? Boss(i, bossBullet, canvas, p) : null);
 
         Border("Border_up", 0f, 5.2f, 40f, 0.4f);

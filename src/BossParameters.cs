@@ -23,6 +23,7 @@ public GameObject canvas;
 public List<GameObject> startBulletPos = new List<GameObject>();
 	
 	GlobalManager manager;
+	bool shooting;
 	
 	void Awake () {
 		manager = FindObjectOfType<GlobalManager>();
@@ -43,9 +44,9 @@ public List<GameObject> startBulletPos = new List<GameObject>();
 	}
 
 	void Update(){
-		// Shoot is started again every frame while alive, so several volleys run at once; the
+		// Shoot is started again once its volley is done, so one volley runs at a time; the
 		// first matching flag wins and isMirror fires nothing.
-		if(life > 0){
+		if(life > 0 && !shooting){
 			if(isMany){
 				StartCoroutine("Shoot", delay_isMany);
 			}else if(isThree){
@@ -56,9 +57,9 @@ public List<GameObject> startBulletPos = new List<GameObject>();
 				StartCoroutine("Shoot", delay_isRegen);
 			}else if(isMirror){
 			}
-		}else{
+		}else if(life <= 0){
 			// life is never lowered here, so death depends on other scripts setting it to zero or
-			// below; Death then runs on every frame after that.
+			// below; Death then turns this script off, so it runs once.
 			Death();
 		}
 	}
@@ -81,6 +82,7 @@ public List<GameObject> startBulletPos = new List<GameObject>();
 			GameObjectPool.Spawn(explosion, new Vector3(transform.position.x + UnityEngine.Random.Range(-100.0f, 100.0f), transform.position.y + UnityEngine.Random.Range(-100.0f, 100.0f), transform.position.z), Quaternion.identity);
 		}
 		StartCoroutine("Wining");
+		enabled = false;
 	}	
 	
 	IEnumerator Wining () {
@@ -104,6 +106,7 @@ public List<GameObject> startBulletPos = new List<GameObject>();
 	}
 	
 	IEnumerator Shoot (float delay) {
+		shooting = true;
 		// Skips one frame before the first delay.
 		yield return null;
 		for(int i = 0; i < startBulletPos.Count; i++){
@@ -111,6 +114,7 @@ yield return new WaitForSeconds(UnityEngine.Random.Range(delay, delay *3f));
 GameObject bullet_temp = GameObjectPool.Spawn(bullet, startBulletPos[i].transform.position, startBulletPos[i].transform.rotation);
 	    bullet_temp.GetComponent<Bullets>().canvas = canvas;
 		}
+		shooting = false;
 	}
 	
 }

@@ -30,7 +30,7 @@ public class BotLaserDamage : MonoBehaviour {
 			if(other.transform.GetComponent<MoveAndShoot>().isGod == false){
 				if(PlayerPrefs.GetFloat("Armor") > 0){
 					other.transform.GetComponent<MoveAndShoot>().life -= 0.5f * (1 - PlayerPrefs.GetInt("BonusShield")/100f);
-					PlayerPrefs.SetFloat("Armor", PlayerPrefs.GetFloat("Armor") - PlayerPrefs.GetFloat("Life")/10);
+					PlayerPrefs.SetFloat("Armor", PlayerPrefs.GetFloat("Armor") - 0.5f);
 				}else{
 					other.transform.GetComponent<MoveAndShoot>().life -= 0.5f;
 				}

@@ -129,6 +129,7 @@ public class Bullets : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
+        float baseDamage = damage;
         if (nameWhoShoot == "player")
         {
             if (other.transform.CompareTag("Enemy") || other.transform.CompareTag("Meteor"))
@@ -421,11 +422,11 @@ public class Bullets : MonoBehaviour
                         }
                         else if (Application.systemLanguage == SystemLanguage.ChineseSimplified)
                         {
-                            atk.GetComponent<Text>().text = "塊";
+                            atk.GetComponent<Text>().text = "块";
                         }
                         else if (Application.systemLanguage == SystemLanguage.ChineseTraditional)
                         {
-                            atk.GetComponent<Text>().text = "块";
+                            atk.GetComponent<Text>().text = "塊";
                         }
                         else if (Application.systemLanguage == SystemLanguage.Portuguese)
                         {
@@ -450,6 +451,9 @@ public class Bullets : MonoBehaviour
                 }
             }
         }
+        // A crit, a miss or the shield changes this hit only, so a bullet that flies on keeps
+        // its damage.
+        damage = baseDamage;
         // Prefs are saved after every trigger contact, even one that matches no tag.
         PlayerPrefs.Save();
     }   

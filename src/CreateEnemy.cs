@@ -48,8 +48,13 @@ public class CreateEnemy : MonoBehaviour
     {
 
         enemy.canvas = canvas;
-        enemy.damage *= (1 + numberLevel * 0.1f);
-        enemy.life = (1 + numberLevel * 0.1f) * enemy.life;
+        // A pooled enemy comes back with the life and damage it was scaled to (its Start sets
+        // curLife), so only a new one is scaled.
+        if (enemy.curLife == 0)
+        {
+            enemy.damage *= (1 + numberLevel * 0.1f);
+            enemy.life = (1 + numberLevel * 0.1f) * enemy.life;
+        }
 
         // Random.Range(0, 100) yields 0..99, so "<= 50" covers 51 values. Levels 4..7 give blaster
         // 51% and minigun 49%. Levels 8..11 give 26/25/49 across blaster, minigun and railgun.
@@ -184,7 +189,7 @@ public class CreateEnemy : MonoBehaviour
 
         // Level 0 gives enemy[0] 90% and enemy[1] 10%. Levels 1..19 give 20% an earlier enemy, 60%
         // enemy[level] and 20% enemy[level + 1]. enemy needs at least level + 2 entries for those
-        // levels.
+        // levels. Level 20 and above give 20% an earlier enemy and 80% enemy[20].
         if (numberLevel == 0)
         {
             float chance = Random.Range(0, 1000);
@@ -221,18 +226,18 @@ public class CreateEnemy : MonoBehaviour
                 SetUpWeaponMethod(enem.GetComponent<EnemyParameters>());
             }
         }
-        else if (numberLevel == 20)
+        else if (numberLevel >= 20)
         {
             float chance = Random.Range(0, 1000);
             if (chance < 200)
             {
-                int en = Random.Range(0, numberLevel);
+                int en = Random.Range(0, 20);
                 enem = GameObjectPool.Spawn(enemy[en], places[Random.Range(0, places.Count)].transform.position, places[Random.Range(0, places.Count)].transform.rotation);
                 SetUpWeaponMethod(enem.GetComponent<EnemyParameters>());
             }
             else if (chance >= 200 && chance <= 1000)
             {
-                enem = GameObjectPool.Spawn(enemy[numberLevel], places[Random.Range(0, places.Count)].transform.position, places[Random.Range(0, places.Count)].transform.rotation);
+                enem = GameObjectPool.Spawn(enemy[20], places[Random.Range(0, places.Count)].transform.position, places[Random.Range(0, places.Count)].transform.rotation);
                 SetUpWeaponMethod(enem.GetComponent<EnemyParameters>());
             }
         }

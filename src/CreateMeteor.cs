@@ -32,8 +32,10 @@ public class CreateMeteor : MonoBehaviour {
         GameObject meteorit =  GameObjectPool.Spawn(meteor[Random.Range(0, meteor.Count)], places[tempPlace].transform.position, places[tempPlace].transform.rotation); //Создание астероида
         meteorit.transform.eulerAngles = new Vector3(0, 0, Random.Range(-90f, -100f));
         meteorit.transform.GetChild(1).GetComponent<MeteorParam>().canvas = canvas;
-        // Damage grows by a tenth per level, so level 5 gives 1.5 times the current value.
-        meteorit.transform.GetChild(1).GetComponent<MeteorParam>().damage *= (1 + PlayerPrefs.GetInt("Level") * 0.1f);
+        // Damage grows by a tenth per level, so level 5 gives 1.5 times the prefab's value. A
+        // pooled meteor comes back with it scaled (its Start sets curLife), so only a new one is.
+        if (meteorit.transform.GetChild(1).GetComponent<MeteorParam>().curLife == 0)
+            meteorit.transform.GetChild(1).GetComponent<MeteorParam>().damage *= (1 + PlayerPrefs.GetInt("Level") * 0.1f);
         meteorit.transform.GetChild(1).GetComponent<MeteorParam>().hero = hero;
        
         level.CreateEnemyAsteroid();

@@ -10,7 +10,7 @@ public class MeteorParam : MonoBehaviour {
     /// <summary>
     /// Оставшаяся жизнь
     /// </summary>
-    private float curLife;
+    public float curLife;
     
     /// <summary>
     /// Остальные параметры (Генератор скорости и угловой скорости полета метеорита)

@@ -81,22 +81,20 @@ public class MoveAndShoot : MonoBehaviour
             for (int i = 0; i < weapon_1.transform.childCount; i++)
             {
                 weapons.Add(weapon_1.transform.GetChild(i).GetComponent<Shooting>());
-                // The slot index here is the child index plus one, so child 0 reads WeaponName_1
-                // and delay_1, child 1 reads WeaponName_2, and so on. In the multi-slot branches
-                // every child of a slot shares that slot's keys.
+                // As in the multi-slot branches, every child of the slot shares that slot's keys.
                 if (PlayerPrefs.GetString("Double") == "yes")
                 {
                     // When both Double and Triple are "yes", this setup is replaced by the Triple
                     // one below, so Triple wins.
-                    weapon_1.transform.GetChild(i).GetComponent<Shooting>().SetupWeapon(PlayerPrefs.GetString("WeaponName_" + (i + 1)), PlayerPrefs.GetFloat("delay_" + (i + 1)), 2);
+                    weapon_1.transform.GetChild(i).GetComponent<Shooting>().SetupWeapon(PlayerPrefs.GetString("WeaponName_1"), PlayerPrefs.GetFloat("delay_1"), 2);
                 }
                 if (PlayerPrefs.GetString("Triple") == "yes")
                 {
-                    weapon_1.transform.GetChild(i).GetComponent<Shooting>().SetupWeapon(PlayerPrefs.GetString("WeaponName_" + (i + 1)), PlayerPrefs.GetFloat("delay_" + (i + 1)), 3);
+                    weapon_1.transform.GetChild(i).GetComponent<Shooting>().SetupWeapon(PlayerPrefs.GetString("WeaponName_1"), PlayerPrefs.GetFloat("delay_1"), 3);
                 }
                 else if (PlayerPrefs.GetString("Double") != "yes" && PlayerPrefs.GetString("Triple") != "yes")
                 {
-                    weapon_1.transform.GetChild(i).GetComponent<Shooting>().SetupWeapon(PlayerPrefs.GetString("WeaponName_" + (i + 1)), PlayerPrefs.GetFloat("delay_" + (i + 1)), PlayerPrefs.GetInt("Weapon_" + (i + 1)));
+                    weapon_1.transform.GetChild(i).GetComponent<Shooting>().SetupWeapon(PlayerPrefs.GetString("WeaponName_1"), PlayerPrefs.GetFloat("delay_1"), PlayerPrefs.GetInt("Weapon_1"));
                 }
             }
         }

@@ -107,9 +107,9 @@ public class PickUpObjects : MonoBehaviour
             }
             else if (CompareTag("PickUpStar"))
             {
-                 // Int Range excludes the top, so money 100 gives 90 to 109. Each pickup rewrites
-                 // money, so a reused pooled pickup drifts from its starting value.
-                 money = Random.Range(money - money/10, money + money / 10);
+                 // Int Range excludes the top, so money 100 gives 90 to 109. The draw goes to a local,
+                 // so a reused pooled pickup keeps its starting value.
+                 int money = Random.Range(this.money - this.money/10, this.money + this.money / 10);
                 // Level / 10 is integer division: levels 0 to 9 give x1, levels 10 to 19 give x2.
                 PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + money * (1 + PlayerPrefs.GetInt("Level") / 10));
                 PlayerPrefs.SetInt("Achive_stars_1", PlayerPrefs.GetInt("Achive_stars_1") + money * (1 + PlayerPrefs.GetInt("Level") / 10));

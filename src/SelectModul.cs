@@ -40,8 +40,7 @@ public class SelectModul : MonoBehaviour
 		// it and any other click adds it.
 		if (base.transform.GetChild(4).GetComponent<Image>().enabled)
 		{
-			// If no slot records this entry, num stays 0 and the shift loop below starts from slot
-			// 0.
+			// If no slot records this entry, num stays 0 and the slots are left as they are.
 			int num = 0;
 			for (int i = 0; i < base.transform.parent.childCount; i++)
 			{
@@ -59,14 +58,17 @@ public class SelectModul : MonoBehaviour
 			}
 			// Shifts later slots down one to close the gap. Removing slot 2 of 3 copies slot 3
 			// into 2, then the count drops to 2.
-			for (int k = num; k < PlayerPrefs.GetInt("NumberModuls"); k++)
+			if (num > 0)
 			{
-				PlayerPrefs.SetString("ModulName_" + k, PlayerPrefs.GetString("ModulName_" + (k + 1)));
-				PlayerPrefs.SetString("selectModul" + k, PlayerPrefs.GetString("selectModul" + (k + 1)));
-				PlayerPrefs.SetInt("ModulInList_" + k, PlayerPrefs.GetInt("ModulInList_" + (k + 1)));
-				PlayerPrefs.SetInt("selectedModulCount_" + k, PlayerPrefs.GetInt("selectedModulCount_" + (k + 1)));
+				for (int k = num; k < PlayerPrefs.GetInt("NumberModuls"); k++)
+				{
+					PlayerPrefs.SetString("ModulName_" + k, PlayerPrefs.GetString("ModulName_" + (k + 1)));
+					PlayerPrefs.SetString("selectModul" + k, PlayerPrefs.GetString("selectModul" + (k + 1)));
+					PlayerPrefs.SetInt("ModulInList_" + k, PlayerPrefs.GetInt("ModulInList_" + (k + 1)));
+					PlayerPrefs.SetInt("selectedModulCount_" + k, PlayerPrefs.GetInt("selectedModulCount_" + (k + 1)));
+				}
+				PlayerPrefs.SetInt("NumberModuls", PlayerPrefs.GetInt("NumberModuls") - 1);
 			}
-			PlayerPrefs.SetInt("NumberModuls", PlayerPrefs.GetInt("NumberModuls") - 1);
 			// Clears every slot past the new count up to 4, so the stale copy left in the last
 			// slot is blanked.
 			for (int l = PlayerPrefs.GetInt("NumberModuls") + 1; l <= 4; l++)

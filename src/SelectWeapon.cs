@@ -63,16 +63,20 @@ public class SelectWeapon : MonoBehaviour
 			}
 			// Moves every slot key down one so the slots stay packed from 1. The delay keys move
 			// with their weapon.
-			for (int k = num; k < PlayerPrefs.GetInt("NumberWeapons"); k++)
+			// An entry that no slot records (num 0) leaves the slots as they are.
+			if (num > 0)
 			{
-				PlayerPrefs.SetString("WeaponName_" + k, PlayerPrefs.GetString("WeaponName_" + (k + 1)));
-				PlayerPrefs.SetInt("Weapon_" + k, PlayerPrefs.GetInt("Weapon_" + (k + 1)));
-				PlayerPrefs.SetFloat("delay_" + k, PlayerPrefs.GetFloat("delay_" + (k + 1)));
-				PlayerPrefs.SetString("selectWeapon" + k, PlayerPrefs.GetString("selectWeapon" + (k + 1)));
-				PlayerPrefs.SetInt("WeaponInList_" + k, PlayerPrefs.GetInt("WeaponInList_" + (k + 1)));
-				PlayerPrefs.SetInt("selectedWeaponCount_" + k, PlayerPrefs.GetInt("selectedWeaponCount_" + (k + 1)));
+				for (int k = num; k < PlayerPrefs.GetInt("NumberWeapons"); k++)
+				{
+					PlayerPrefs.SetString("WeaponName_" + k, PlayerPrefs.GetString("WeaponName_" + (k + 1)));
+					PlayerPrefs.SetInt("Weapon_" + k, PlayerPrefs.GetInt("Weapon_" + (k + 1)));
+					PlayerPrefs.SetFloat("delay_" + k, PlayerPrefs.GetFloat("delay_" + (k + 1)));
+					PlayerPrefs.SetString("selectWeapon" + k, PlayerPrefs.GetString("selectWeapon" + (k + 1)));
+					PlayerPrefs.SetInt("WeaponInList_" + k, PlayerPrefs.GetInt("WeaponInList_" + (k + 1)));
+					PlayerPrefs.SetInt("selectedWeaponCount_" + k, PlayerPrefs.GetInt("selectedWeaponCount_" + (k + 1)));
+				}
+				PlayerPrefs.SetInt("NumberWeapons", PlayerPrefs.GetInt("NumberWeapons") - 1);
 			}
-			PlayerPrefs.SetInt("NumberWeapons", PlayerPrefs.GetInt("NumberWeapons") - 1);
 			// Blanks the slots from the new count up to 4, including the duplicate left in the old
 			// last slot.
 			for (int l = PlayerPrefs.GetInt("NumberWeapons") + 1; l <= 4; l++)

@@ -251,7 +251,7 @@ public class Shooting : MonoBehaviour {
 						}
 						sparksLaser[i].transform.position = hit.point;
 						// создаем искры
-						GameObjectPool.Spawn(hit.transform.GetComponent<Bullets>().sparks, transform.position, hit.transform.GetComponent<Bullets>().sparks.transform.rotation);
+						GameObjectPool.Spawn(hit.transform.GetComponent<Bullets>().sparks, hit.transform.position, hit.transform.GetComponent<Bullets>().sparks.transform.rotation);
 						// уничтожаем пулю
 						GameObjectPool.Unspawn(hit.transform.gameObject);
 					} 

@@ -35,9 +35,12 @@ public class TextPrint : MonoBehaviour {
 		else { message = eng; }
 
 		allText = GetComponent<Text>();
-		allText.text = string.Empty;
-		// The name-based StartCoroutine is needed so OnEnable can stop it by name.
-		StartCoroutine("TextCoroutine", message);
+		// With fromText the label keeps its text, for OnEnable to take as the message.
+		if (!fromText) {
+			allText.text = string.Empty;
+			// The name-based StartCoroutine is needed so OnEnable can stop it by name.
+			StartCoroutine("TextCoroutine", message);
+		}
 	}
 
 	/// <summary>

@@ -88,6 +88,20 @@ public class CombatTests : SceneTest
         Frames(1);
         Assert.Equal(100f, meteor.life);
         Assert.Contains("miss", PopUps());
+        PlayerPrefs.SetString("Antidestroyer", "yes");
+        var first = Enemy(l, "Enemy_0", 3f, -3f);
+        var second = Enemy(l, "Enemy_0", 5f, -3f);
+        var third = Enemy(l, "Enemy_0", 7f, -3f);
+        bullet = Shot(l, "Bullet_blaster_1", 3f, -3f);
+        bullet.crit = 0f;
+        bullet.accur = 0f;
+        Frames(1);
+        bullet.crit = 100f;
+        Frames(10);
+        bullet.crit = 0f;
+        bullet.accur = 100f;
+        Frames(10);
+        Assert.Equal(new[] { 100f, 50f, 75f }, new[] { first.life, second.life, third.life });
     }
 
     [Fact]

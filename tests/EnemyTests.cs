@@ -122,12 +122,13 @@ public class EnemyTests : SceneTest
         l.hero.isGod = true;
         Frames(60);
         var volley = Object.FindObjectsOfType<Bullets>().Where(b => b.name == "BossBullet").ToList();
-        Assert.NotEmpty(volley);
+        Assert.InRange(volley.Count, 1, boss.startBulletPos.Count);
         Assert.All(volley, b => Assert.Equal(1f, System.Math.Abs(b.transform.position.y), 3));
         boss.life = 0f;
-        Frames(60);
+        Frames(2);
         Assert.Equal(1, PlayerPrefs.GetInt("Achive_boss"));
-        Assert.NotNull(GameObject.Find("Explosion"));
+        Assert.Equal(5, Object.FindObjectsOfType<Sparks>().Count(s => s.name == "Explosion"));
+        Frames(58);
         Assert.False(l.winPanel.activeSelf);
         Frames(61);
         Assert.True(l.winPanel.activeSelf);
@@ -144,6 +145,7 @@ public class EnemyTests : SceneTest
         Frames(3);
         Assert.Same(l.hero.gameObject, bot.target);
         Assert.Equal(499f, l.hero.life);
+        Assert.Equal(199f, PlayerPrefs.GetFloat("Armor"));
         Assert.Equal(l.hero.transform.position.y, bot.GetComponent<LineRenderer>().GetPosition(1).y, 3);
         Assert.True(rig.transform.position.x < -6f);
         l.hero.transform.position = bot.transform.position;

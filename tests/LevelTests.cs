@@ -116,6 +116,19 @@ public class LevelTests : SceneTest
         float life = enemy.name.StartsWith("Rare") ? 300f : 100f + 10f * int.Parse(enemy.name.Substring(6));
         Assert.Equal(1.5f * life, enemy.life, 3);
         Assert.Equal(37.5f, meteor.damage);
+        Frames(1);
+        GameObjectPool.Unspawn(enemy.gameObject);
+        Assert.Same(enemy, Enemy(l, enemy.name, 20f, 0f));
+        Assert.Equal(37.5f, enemy.damage);
+        Assert.Equal(1.5f * life, enemy.life, 3);
+        GameObjectPool.Unspawn(meteor.transform.parent.gameObject);
+        for (int frame = 0; frame < 600 && !meteor.gameObject.activeInHierarchy; frame++) Frames(1);
+        Assert.Equal(37.5f, meteor.damage);
+        var late = Level(21);
+        late.hero.isGod = true;
+        Frames(300);
+        Assert.Contains(Object.FindObjectsOfType<EnemyParameters>(), e => e.name == "Enemy_20");
+        Assert.All(Object.FindObjectsOfType<EnemyParameters>(), e => Assert.Same(late.hero, e.hero));
         var early = Level(2);
         var armed = Enemy(early, "Enemy_0", 20f, 0f);
         Assert.Equal(EnemyParameters.weapons.minigun, armed.weapon);
@@ -203,5 +216,17 @@ public class LevelTests : SceneTest
         Assert.Equal(Shooting.weapons.laser, laser.weapon);
         Assert.Same(laser.sparksLaser_color_2[2], laser.allWeaponsLine[0].material);
         Assert.Same(laser.sparksLaser_color[2], laser.sparksLaser[0].GetComponent<ParticleSystemRenderer>().material);
+        PlayerPrefs.SetInt("NumberWeapons", 1);
+        PlayerPrefs.SetString("WeaponName_1", "Blaster 1");
+        PlayerPrefs.SetInt("Weapon_1", 2);
+        Engine.Load(() =>
+        {
+            l = Scenes.BuildLevel();
+            l.hero.weapon_2.transform.GetChild(0).SetParent(l.hero.weapon_1.transform);
+        });
+        Frames(1);
+        Assert.Equal(2, l.hero.weapons.Count);
+        Assert.All(l.hero.weapons, w => Assert.Equal(Shooting.weapons.blaster, w.weapon));
+        Assert.All(l.hero.weapons, w => Assert.Equal(2, w.allWeapons.Count));
     }
 }

@@ -140,6 +140,14 @@ public class MenuTests : SceneTest
         Assert.Equal(1, PlayerPrefs.GetInt("NumberModuls"));
         Assert.Equal("Double", PlayerPrefs.GetString("ModulName_1"));
         Assert.Equal(string.Empty, PlayerPrefs.GetString("ModulName_2"));
+        string kept = PlayerPrefs.GetString("WeaponName_1");
+        h.weapons[2].SelectWeaponMethod();
+        h.moduls[2].SelectModulMethod();
+        Assert.Equal(2, PlayerPrefs.GetInt("NumberWeapons"));
+        Assert.Equal(kept, PlayerPrefs.GetString("WeaponName_1"));
+        Assert.False(h.weapons[2].transform.GetChild(6).GetComponent<Image>().enabled);
+        Assert.Equal(1, PlayerPrefs.GetInt("NumberModuls"));
+        Assert.Equal("Double", PlayerPrefs.GetString("ModulName_1"));
     }
 
     [Fact]
@@ -225,6 +233,15 @@ public class MenuTests : SceneTest
         Assert.Equal("G", h.hint.text);
         Frames(4);
         Assert.Equal("Go", h.hint.text);
+        Engine.Load(() =>
+        {
+            h = Scenes.BuildHangar();
+            h.hint.text = "Up";
+            h.hint.GetComponent<TextPrint>().fromText = true;
+        });
+        Assert.Equal("U", h.hint.text);
+        Frames(4);
+        Assert.Equal("Up", h.hint.text);
         CultureInfo.CurrentUICulture = new CultureInfo("sv");
         h = Hangar();
         Assert.Equal("Hangar", h.title.text);

@@ -34,11 +34,14 @@ public class PickUpTests : SceneTest
         Pick(l, "PickUpPower");
         Assert.Equal(1.5f, l.hero.weapons[0].bonus);
         Assert.True(l.hero.plusDamage.transform.parent.gameObject.activeSelf);
-        var star = Pick(l, "PickUpStar");
-        Assert.InRange(star.money, 90, 109);
-        Assert.Equal(2 * star.money, PlayerPrefs.GetInt("Money"));
-        Assert.Equal(2 * star.money, PlayerPrefs.GetInt("Achive_stars_3"));
-        Assert.Equal((2 * star.money).ToString(), l.stars.text);
+        for (int i = 0; i < 20; i++)
+        {
+            int money = PlayerPrefs.GetInt("Money");
+            Pick(l, "PickUpStar");
+            Assert.InRange(PlayerPrefs.GetInt("Money") - money, 180, 218);
+        }
+        Assert.Equal(PlayerPrefs.GetInt("Money"), PlayerPrefs.GetInt("Achive_stars_3"));
+        Assert.Equal(PlayerPrefs.GetInt("Money").ToString(), l.stars.text);
         Pick(l, "PickUpKristall");
         Assert.Equal(1, PlayerPrefs.GetInt("Kristall"));
         Assert.Equal(1, PlayerPrefs.GetInt("Achive_kristall_1"));
