@@ -9,10 +9,6 @@ public class SelectModul : MonoBehaviour
 {
 	private MainMenu menu;
 
-	public SelectModul()
-	{
-	}
-
 	private void Awake()
 	{
 		menu = Camera.main.GetComponent<MainMenu>();
@@ -22,10 +18,10 @@ public class SelectModul : MonoBehaviour
 	{
 		// The menu keeps this object and its 1-based sibling position, so the sell dialog knows
 		// which entry it acts on.
-		menu.itemsForSell = base.gameObject;
-		for (int i = 0; i < base.transform.parent.childCount; i++)
+		menu.itemsForSell = gameObject;
+		for (int i = 0; i < transform.parent.childCount; i++)
 		{
-			if (base.gameObject == base.transform.parent.GetChild(i).gameObject)
+			if (gameObject == transform.parent.GetChild(i).gameObject)
 			{
 				menu.OldItemsOpen(i + 1);
 				break;
@@ -38,13 +34,13 @@ public class SelectModul : MonoBehaviour
 		menu.InstSound(menu.check);
 		// Child 4's enabled image is the selected marker, so a click on a selected entry removes
 		// it and any other click adds it.
-		if (base.transform.GetChild(4).GetComponent<Image>().enabled)
+		if (transform.GetChild(4).GetComponent<Image>().enabled)
 		{
 			// If no slot records this entry, num stays 0 and the slots are left as they are.
 			int num = 0;
-			for (int i = 0; i < base.transform.parent.childCount; i++)
+			for (int i = 0; i < transform.parent.childCount; i++)
 			{
-				if (base.transform.parent.GetChild(i).gameObject == base.transform.gameObject)
+				if (transform.parent.GetChild(i).gameObject == transform.gameObject)
 				{
 					for (int j = 1; j <= PlayerPrefs.GetInt("NumberModuls"); j++)
 					{
@@ -78,13 +74,13 @@ public class SelectModul : MonoBehaviour
 				PlayerPrefs.SetInt("selectedModulCount_" + l, 0);
 				PlayerPrefs.SetInt("ModulInList_" + l, 0);
 			}
-			base.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
-			base.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
-			base.transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
-			base.transform.GetChild(4).GetComponent<Image>().enabled = false;
+			transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
+			transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
+			transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
+			transform.GetChild(4).GetComponent<Image>().enabled = false;
 			// The final child four levels up is the counter text, shown as selected/limit, for
 			// example "2/3".
-			base.transform.parent.parent.parent.parent.GetChild(base.transform.parent.parent.parent.parent.childCount - 1).GetComponent<Text>().text = PlayerPrefs.GetInt("NumberModuls").ToString() + "/" + PlayerPrefs.GetInt("shipModul").ToString();
+			transform.parent.parent.parent.parent.GetChild(transform.parent.parent.parent.parent.childCount - 1).GetComponent<Text>().text = PlayerPrefs.GetInt("NumberModuls").ToString() + "/" + PlayerPrefs.GetInt("shipModul").ToString();
 			PlayerPrefs.Save();
 			return;
 		}
@@ -94,24 +90,24 @@ public class SelectModul : MonoBehaviour
 			// The count is raised first because the new entry's keys are written under the raised
 			// value.
 			PlayerPrefs.SetInt("NumberModuls", PlayerPrefs.GetInt("NumberModuls") + 1);
-			PlayerPrefs.SetString("selectModul" + PlayerPrefs.GetInt("NumberModuls"), base.transform.GetChild(0).GetComponent<Image>().sprite.name);
-			PlayerPrefs.SetString("ModulName_" + PlayerPrefs.GetInt("NumberModuls"), base.transform.GetChild(2).GetComponent<Text>().text);
-			for (int m = 0; m < base.transform.parent.childCount; m++)
+			PlayerPrefs.SetString("selectModul" + PlayerPrefs.GetInt("NumberModuls"), transform.GetChild(0).GetComponent<Image>().sprite.name);
+			PlayerPrefs.SetString("ModulName_" + PlayerPrefs.GetInt("NumberModuls"), transform.GetChild(2).GetComponent<Text>().text);
+			for (int m = 0; m < transform.parent.childCount; m++)
 			{
-				if (base.transform.parent.GetChild(m).gameObject == base.transform.gameObject)
+				if (transform.parent.GetChild(m).gameObject == transform.gameObject)
 				{
 					PlayerPrefs.SetInt("ModulInList_" + PlayerPrefs.GetInt("NumberModuls"), m + 1);
 					break;
 				}
 			}
-			base.transform.GetChild(1).GetChild(0).gameObject.SetActive(false);
-			base.transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
-			base.transform.GetChild(1).GetChild(2).gameObject.SetActive(true);
-			base.transform.parent.parent.parent.parent.GetChild(base.transform.parent.parent.parent.parent.childCount - 1).GetComponent<Text>().text = PlayerPrefs.GetInt("NumberModuls").ToString() + "/" + PlayerPrefs.GetInt("shipModul").ToString();
-			base.transform.GetChild(4).GetComponent<Image>().enabled = true;
-			for (int n = 0; n < base.transform.parent.childCount; n++)
+			transform.GetChild(1).GetChild(0).gameObject.SetActive(false);
+			transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
+			transform.GetChild(1).GetChild(2).gameObject.SetActive(true);
+			transform.parent.parent.parent.parent.GetChild(transform.parent.parent.parent.parent.childCount - 1).GetComponent<Text>().text = PlayerPrefs.GetInt("NumberModuls").ToString() + "/" + PlayerPrefs.GetInt("shipModul").ToString();
+			transform.GetChild(4).GetComponent<Image>().enabled = true;
+			for (int n = 0; n < transform.parent.childCount; n++)
 			{
-				if (base.transform.parent.GetChild(n).gameObject == base.transform.gameObject)
+				if (transform.parent.GetChild(n).gameObject == transform.gameObject)
 				{
 					PlayerPrefs.SetInt("selectedModulCount_" + PlayerPrefs.GetInt("NumberModuls"), n + 1);
 					break;

@@ -9,10 +9,6 @@ public class SelectShip : MonoBehaviour
 {
 	private MainMenu menu;
 
-	public SelectShip()
-	{
-	}
-
 	private void Awake()
 	{
 		menu = Camera.main.GetComponent<MainMenu>();
@@ -23,10 +19,10 @@ public class SelectShip : MonoBehaviour
 		// Ships can be sold only when scene is 2.
 		if (menu.scene == 2)
 		{
-			menu.itemsForSell = base.gameObject;
-			for (int i = 0; i < base.transform.parent.childCount; i++)
+			menu.itemsForSell = gameObject;
+			for (int i = 0; i < transform.parent.childCount; i++)
 			{
-				if (base.gameObject == base.transform.parent.GetChild(i).gameObject)
+				if (gameObject == transform.parent.GetChild(i).gameObject)
 				{
 					menu.OldItemsOpen(i + 1);
 					break;
@@ -43,29 +39,29 @@ public class SelectShip : MonoBehaviour
 		{
 			menu.weapon_learn.SetActive(true);
 			menu.arrow_learn.SetActive(false);
-			base.transform.gameObject.SetActive(false);
+			transform.gameObject.SetActive(false);
 		}
-		PlayerPrefs.SetString("ShipName", base.transform.GetChild(0).GetComponent<Image>().sprite.name);
-		PlayerPrefs.SetFloat("AllLife", float.Parse(base.transform.GetChild(3).GetChild(0).GetComponent<Text>().text));
-		PlayerPrefs.SetFloat("AllArmor", float.Parse(base.transform.GetChild(4).GetChild(0).GetComponent<Text>().text));
+		PlayerPrefs.SetString("ShipName", transform.GetChild(0).GetComponent<Image>().sprite.name);
+		PlayerPrefs.SetFloat("AllLife", float.Parse(transform.GetChild(3).GetChild(0).GetComponent<Text>().text));
+		PlayerPrefs.SetFloat("AllArmor", float.Parse(transform.GetChild(4).GetChild(0).GetComponent<Text>().text));
 		// Slot counts are read from labels, dropping the first character. "x3" stores 3. A label
 		// that does not parse throws and stops the method before anything below is saved.
-		PlayerPrefs.SetInt("shipModul", int.Parse(base.transform.GetChild(2).GetChild(0).GetComponent<Text>().text.Substring(1)));
-		PlayerPrefs.SetInt("shipWeapon", int.Parse(base.transform.GetChild(1).GetChild(0).GetComponent<Text>().text.Substring(1)));
+		PlayerPrefs.SetInt("shipModul", int.Parse(transform.GetChild(2).GetChild(0).GetComponent<Text>().text.Substring(1)));
+		PlayerPrefs.SetInt("shipWeapon", int.Parse(transform.GetChild(1).GetChild(0).GetComponent<Text>().text.Substring(1)));
 		// Clears the selected look on every sibling before marking this one, so only one ship
 		// shows as selected.
-		for (int i = 0; i < base.transform.parent.childCount; i++)
+		for (int i = 0; i < transform.parent.childCount; i++)
 		{
-			base.transform.parent.GetChild(i).GetChild(5).GetChild(0).gameObject.SetActive(true);
-			base.transform.parent.GetChild(i).GetChild(5).GetChild(1).gameObject.SetActive(true);
-			base.transform.parent.GetChild(i).GetChild(6).GetComponent<Image>().enabled = false;
+			transform.parent.GetChild(i).GetChild(5).GetChild(0).gameObject.SetActive(true);
+			transform.parent.GetChild(i).GetChild(5).GetChild(1).gameObject.SetActive(true);
+			transform.parent.GetChild(i).GetChild(6).GetComponent<Image>().enabled = false;
 		}
-		base.transform.GetChild(5).GetChild(0).gameObject.SetActive(false);
-		base.transform.GetChild(5).GetChild(1).gameObject.SetActive(false);
-		base.transform.GetChild(6).GetComponent<Image>().enabled = true;
-		for (int j = 0; j < base.transform.parent.childCount; j++)
+		transform.GetChild(5).GetChild(0).gameObject.SetActive(false);
+		transform.GetChild(5).GetChild(1).gameObject.SetActive(false);
+		transform.GetChild(6).GetComponent<Image>().enabled = true;
+		for (int j = 0; j < transform.parent.childCount; j++)
 		{
-			if (base.transform.parent.GetChild(j).gameObject == base.transform.gameObject)
+			if (transform.parent.GetChild(j).gameObject == transform.gameObject)
 			{
 				PlayerPrefs.SetInt("selectedShipCount", j + 1);
 				break;

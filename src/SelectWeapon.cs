@@ -9,10 +9,6 @@ public class SelectWeapon : MonoBehaviour
 {
 	private MainMenu menu;
 
-	public SelectWeapon()
-	{
-	}
-
 	private void Awake()
 	{
 		menu = Camera.main.GetComponent<MainMenu>();
@@ -22,10 +18,10 @@ public class SelectWeapon : MonoBehaviour
 	{
 		if (menu.scene == 2)
 		{
-			menu.itemsForSell = base.gameObject;
-			for (int i = 0; i < base.transform.parent.childCount; i++)
+			menu.itemsForSell = gameObject;
+			for (int i = 0; i < transform.parent.childCount; i++)
 			{
-				if (base.gameObject == base.transform.parent.GetChild(i).gameObject)
+				if (gameObject == transform.parent.GetChild(i).gameObject)
 				{
 					menu.OldItemsOpen(i + 1);
 					break;
@@ -41,15 +37,15 @@ public class SelectWeapon : MonoBehaviour
 		{
 			menu.back_learn.SetActive(true);
 			menu.arrow_learn_2.SetActive(false);
-			base.transform.gameObject.SetActive(false);
+			transform.gameObject.SetActive(false);
 		}
 		// Child 6's enabled image marks the entry as selected, so this click removes it.
-		if (base.transform.GetChild(6).GetComponent<Image>().enabled)
+		if (transform.GetChild(6).GetComponent<Image>().enabled)
 		{
 			int num = 0;
-			for (int i = 0; i < base.transform.parent.childCount; i++)
+			for (int i = 0; i < transform.parent.childCount; i++)
 			{
-				if (base.transform.parent.GetChild(i).gameObject == base.transform.gameObject)
+				if (transform.parent.GetChild(i).gameObject == transform.gameObject)
 				{
 					for (int j = 1; j <= PlayerPrefs.GetInt("NumberWeapons"); j++)
 					{
@@ -88,11 +84,11 @@ public class SelectWeapon : MonoBehaviour
 				PlayerPrefs.SetInt("selectedWeaponCount_" + l, 0);
 				PlayerPrefs.SetInt("WeaponInList_" + l, 0);
 			}
-			base.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
-			base.transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
-			base.transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
-			base.transform.GetChild(6).GetComponent<Image>().enabled = false;
-			base.transform.parent.parent.parent.parent.GetChild(base.transform.parent.parent.parent.parent.childCount - 1).GetComponent<Text>().text = PlayerPrefs.GetInt("NumberWeapons").ToString() + "/" + PlayerPrefs.GetInt("shipWeapon").ToString();
+			transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
+			transform.GetChild(1).GetChild(1).gameObject.SetActive(true);
+			transform.GetChild(1).GetChild(2).gameObject.SetActive(false);
+			transform.GetChild(6).GetComponent<Image>().enabled = false;
+			transform.parent.parent.parent.parent.GetChild(transform.parent.parent.parent.parent.childCount - 1).GetComponent<Text>().text = PlayerPrefs.GetInt("NumberWeapons").ToString() + "/" + PlayerPrefs.GetInt("shipWeapon").ToString();
 			PlayerPrefs.Save();
 			return;
 		}
@@ -100,11 +96,11 @@ public class SelectWeapon : MonoBehaviour
 		if (PlayerPrefs.GetInt("NumberWeapons") < PlayerPrefs.GetInt("shipWeapon"))
 		{
 			PlayerPrefs.SetInt("NumberWeapons", PlayerPrefs.GetInt("NumberWeapons") + 1);
-			PlayerPrefs.SetString("selectWeapon" + PlayerPrefs.GetInt("NumberWeapons"), base.transform.GetChild(0).GetComponent<Image>().sprite.name);
-			PlayerPrefs.SetString("WeaponName_" + PlayerPrefs.GetInt("NumberWeapons"), base.transform.GetChild(2).GetComponent<Text>().text);
-			for (int m = 0; m < base.transform.parent.childCount; m++)
+			PlayerPrefs.SetString("selectWeapon" + PlayerPrefs.GetInt("NumberWeapons"), transform.GetChild(0).GetComponent<Image>().sprite.name);
+			PlayerPrefs.SetString("WeaponName_" + PlayerPrefs.GetInt("NumberWeapons"), transform.GetChild(2).GetComponent<Text>().text);
+			for (int m = 0; m < transform.parent.childCount; m++)
 			{
-				if (base.transform.parent.GetChild(m).gameObject == base.transform.gameObject)
+				if (transform.parent.GetChild(m).gameObject == transform.gameObject)
 				{
 					PlayerPrefs.SetInt("WeaponInList_" + PlayerPrefs.GetInt("NumberWeapons"), m + 1);
 					break;
@@ -112,15 +108,15 @@ public class SelectWeapon : MonoBehaviour
 			}
 			// Child 4's sprite name sets the stored weapon value: "a" gives 3, "b" 2, "c" 1. Any
 			// other name leaves the slot's previous value in place.
-			if (base.transform.GetChild(4).GetComponent<Image>().sprite.name == "a")
+			if (transform.GetChild(4).GetComponent<Image>().sprite.name == "a")
 			{
 				PlayerPrefs.SetInt("Weapon_" + PlayerPrefs.GetInt("NumberWeapons"), 3);
 			}
-			else if (base.transform.GetChild(4).GetComponent<Image>().sprite.name == "b")
+			else if (transform.GetChild(4).GetComponent<Image>().sprite.name == "b")
 			{
 				PlayerPrefs.SetInt("Weapon_" + PlayerPrefs.GetInt("NumberWeapons"), 2);
 			}
-			else if (base.transform.GetChild(4).GetComponent<Image>().sprite.name == "c")
+			else if (transform.GetChild(4).GetComponent<Image>().sprite.name == "c")
 			{
 				PlayerPrefs.SetInt("Weapon_" + PlayerPrefs.GetInt("NumberWeapons"), 1);
 			}
@@ -152,15 +148,15 @@ public class SelectWeapon : MonoBehaviour
 			{
 				PlayerPrefs.SetFloat("delay_" + PlayerPrefs.GetInt("NumberWeapons"), 0.35f);
 			}
-			base.transform.GetChild(1).GetChild(0).gameObject.SetActive(false);
-			base.transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
-			base.transform.GetChild(1).GetChild(2).gameObject.SetActive(true);
+			transform.GetChild(1).GetChild(0).gameObject.SetActive(false);
+			transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
+			transform.GetChild(1).GetChild(2).gameObject.SetActive(true);
 			// Refreshes the on-screen counter as selected/limit once the new slot is written.
-			base.transform.parent.parent.parent.parent.GetChild(base.transform.parent.parent.parent.parent.childCount - 1).GetComponent<Text>().text = PlayerPrefs.GetInt("NumberWeapons").ToString() + "/" + PlayerPrefs.GetInt("shipWeapon").ToString();
-			base.transform.GetChild(6).GetComponent<Image>().enabled = true;
-			for (int n = 0; n < base.transform.parent.childCount; n++)
+			transform.parent.parent.parent.parent.GetChild(transform.parent.parent.parent.parent.childCount - 1).GetComponent<Text>().text = PlayerPrefs.GetInt("NumberWeapons").ToString() + "/" + PlayerPrefs.GetInt("shipWeapon").ToString();
+			transform.GetChild(6).GetComponent<Image>().enabled = true;
+			for (int n = 0; n < transform.parent.childCount; n++)
 			{
-				if (base.transform.parent.GetChild(n).gameObject == base.transform.gameObject)
+				if (transform.parent.GetChild(n).gameObject == transform.gameObject)
 				{
 					PlayerPrefs.SetInt("selectedWeaponCount_" + PlayerPrefs.GetInt("NumberWeapons"), n + 1);
 					break;
