@@ -36,8 +36,8 @@ public class SelectModul : MonoBehaviour
 		// it and any other click adds it.
 		if (transform.GetChild(4).GetComponent<Image>().enabled)
 		{
-			// If no slot records this entry, num stays 0 and the slots are left as they are.
-			int num = 0;
+			// If no slot records this entry, slot stays 0 and the slots are left as they are.
+			int slot = 0;
 			for (int i = 0; i < transform.parent.childCount; i++)
 			{
 				if (transform.parent.GetChild(i).gameObject == transform.gameObject)
@@ -46,7 +46,7 @@ public class SelectModul : MonoBehaviour
 					{
 						if (PlayerPrefs.GetInt("ModulInList_" + j) == i + 1)
 						{
-							num = j;
+							slot = j;
 							break;
 						}
 					}
@@ -54,9 +54,9 @@ public class SelectModul : MonoBehaviour
 			}
 			// Shifts later slots down one to close the gap. Removing slot 2 of 3 copies slot 3
 			// into 2, then the count drops to 2.
-			if (num > 0)
+			if (slot > 0)
 			{
-				for (int k = num; k < PlayerPrefs.GetInt("NumberModuls"); k++)
+				for (int k = slot; k < PlayerPrefs.GetInt("NumberModuls"); k++)
 				{
 					PlayerPrefs.SetString("ModulName_" + k, PlayerPrefs.GetString("ModulName_" + (k + 1)));
 					PlayerPrefs.SetString("selectModul" + k, PlayerPrefs.GetString("selectModul" + (k + 1)));

@@ -85,11 +85,11 @@ public class SelectShip : MonoBehaviour
 		if (PlayerPrefs.GetInt("shipModul") < PlayerPrefs.GetInt("NumberModuls"))
 		{
 			PlayerPrefs.SetInt("NumberModuls", PlayerPrefs.GetInt("shipModul"));
-			for (int i2 = PlayerPrefs.GetInt("shipModul") + 1; i2 <= 4; i2++)
+			for (int k = PlayerPrefs.GetInt("shipModul") + 1; k <= 4; k++)
 			{
-				PlayerPrefs.SetString("ModulName_" + i2, string.Empty);
-				PlayerPrefs.SetString("selectModul" + i2, string.Empty);
-				PlayerPrefs.SetInt("ModulInList_" + i2, 0);
+				PlayerPrefs.SetString("ModulName_" + k, string.Empty);
+				PlayerPrefs.SetString("selectModul" + k, string.Empty);
+				PlayerPrefs.SetInt("ModulInList_" + k, 0);
 			}
 		}
 		PlayerPrefs.Save();

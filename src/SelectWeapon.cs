@@ -42,7 +42,7 @@ public class SelectWeapon : MonoBehaviour
 		// Child 6's enabled image marks the entry as selected, so this click removes it.
 		if (transform.GetChild(6).GetComponent<Image>().enabled)
 		{
-			int num = 0;
+			int slot = 0;
 			for (int i = 0; i < transform.parent.childCount; i++)
 			{
 				if (transform.parent.GetChild(i).gameObject == transform.gameObject)
@@ -51,7 +51,7 @@ public class SelectWeapon : MonoBehaviour
 					{
 						if (PlayerPrefs.GetInt("WeaponInList_" + j) == i + 1)
 						{
-							num = j;
+							slot = j;
 							break;
 						}
 					}
@@ -59,10 +59,10 @@ public class SelectWeapon : MonoBehaviour
 			}
 			// Moves every slot key down one so the slots stay packed from 1. The delay keys move
 			// with their weapon.
-			// An entry that no slot records (num 0) leaves the slots as they are.
-			if (num > 0)
+			// An entry that no slot records (slot stays 0) leaves the slots as they are.
+			if (slot > 0)
 			{
-				for (int k = num; k < PlayerPrefs.GetInt("NumberWeapons"); k++)
+				for (int k = slot; k < PlayerPrefs.GetInt("NumberWeapons"); k++)
 				{
 					PlayerPrefs.SetString("WeaponName_" + k, PlayerPrefs.GetString("WeaponName_" + (k + 1)));
 					PlayerPrefs.SetInt("Weapon_" + k, PlayerPrefs.GetInt("Weapon_" + (k + 1)));
