@@ -7,7 +7,7 @@ public class AnimateLaser : MonoBehaviour {
     void Start() {
 		// sharedMaterials edits the material asset itself, so every renderer using it scrolls
 		// together.
-		mat = GetComponent<LineRenderer>().sharedMaterials[0] as Material;               
+		mat = GetComponent<LineRenderer>().sharedMaterials[0];               
 	}
 
 	void Update(){

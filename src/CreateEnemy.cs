@@ -32,7 +32,7 @@ public class CreateEnemy : MonoBehaviour
         // Level is read once here. EnemyCreate reads the pref again for its delay and rare-spawn
         // chance.
         numberLevel = PlayerPrefs.GetInt("Level"); // берём номер из префов и передаём сюда
-        canvas = GameObject.Find("Canvas").gameObject;
+        canvas = GameObject.Find("Canvas");
         // Each child is a spawn point. At least one is needed, since places is indexed with
         // Random.Range(0, Count).
         for (int i = 0; i < (transform.childCount); i++) // заносим делей точки в массив

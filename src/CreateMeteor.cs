@@ -15,7 +15,7 @@ public class CreateMeteor : MonoBehaviour {
 
     // Use this for initialization
     void Awake () {
-        canvas = GameObject.Find("Canvas").gameObject;
+        canvas = GameObject.Find("Canvas");
         for (int i = 0; i < transform.childCount; i++) {
             places.Add(transform.GetChild(i).gameObject);
         }

@@ -51,7 +51,7 @@ public class GlobalManager : MonoBehaviour {
         life = GameObject.Find("Health").GetComponent<Text>();
         armor = GameObject.Find("Armor").GetComponent<Text>();
         armor_img = GameObject.Find("GoodArmor").GetComponent<Image>();
-        lowHP = GameObject.Find("LowHP").gameObject;
+        lowHP = GameObject.Find("LowHP");
         
         lowHP.SetActive(false);
         life.text = "100%";

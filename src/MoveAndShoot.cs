@@ -275,8 +275,8 @@ public class MoveAndShoot : MonoBehaviour
 
         // Max values grow by a percentage: AllArmor 200 with BonusShield 15 gives 200 + 2 * 15 =
         // 230. Life and Armor are reset to these each time the scene starts.
-        PlayerPrefs.SetFloat("Armor", PlayerPrefs.GetFloat("AllArmor") + (PlayerPrefs.GetFloat("AllArmor") / 100f) * PlayerPrefs.GetInt("BonusShield")); ;
-        PlayerPrefs.SetFloat("Life", PlayerPrefs.GetFloat("AllLife") + (PlayerPrefs.GetFloat("AllLife") / 100f) * PlayerPrefs.GetInt("BonusLife")); ;
+        PlayerPrefs.SetFloat("Armor", PlayerPrefs.GetFloat("AllArmor") + (PlayerPrefs.GetFloat("AllArmor") / 100f) * PlayerPrefs.GetInt("BonusShield"));
+        PlayerPrefs.SetFloat("Life", PlayerPrefs.GetFloat("AllLife") + (PlayerPrefs.GetFloat("AllLife") / 100f) * PlayerPrefs.GetInt("BonusLife"));
 
         cam = Camera.main;
         // Touches at or right of this half-width fire; touches left of it steer the ship.

@@ -19,7 +19,7 @@ public class PickUpObjects : MonoBehaviour
     {
         transform.Translate(Vector2.left * speed * Time.deltaTime);
         // Child index 1 must exist; it is the part spun around the z axis.
-        round = transform.GetChild(1).transform;
+        round = transform.GetChild(1);
         angle -= Time.deltaTime * speedRot;
         round.eulerAngles = new Vector3(0, 0, angle);
 

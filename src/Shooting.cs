@@ -40,7 +40,7 @@ public class Shooting : MonoBehaviour {
 	AudioSource audSource;
 
 	void Start () {
-		canvas = GameObject.Find("Canvas").gameObject;
+		canvas = GameObject.Find("Canvas");
 		audSource = GetComponent<AudioSource>();
 		if (PlayerPrefs.GetString("Sound") == "yes") {
 			audSource.volume = 1f;
@@ -65,27 +65,27 @@ public class Shooting : MonoBehaviour {
 			weapon = weapons.bfg;
 			bullet = bullet_bfg[number-1];
 			// MaxWeapon is only ever raised: minigun 1, blaster 2, railgun 3, rocket 4, BFG 5.
-			if (PlayerPrefs.GetInt("MaxWeapon") < 5) { PlayerPrefs.SetInt("MaxWeapon", 5); };
+			if (PlayerPrefs.GetInt("MaxWeapon") < 5) { PlayerPrefs.SetInt("MaxWeapon", 5); }
 		} else if (nameWithoutNumber == "Blaster") {
 			number = int.Parse(weaponName.Substring(8,1));
 			weapon = weapons.blaster;
 			bullet = bullet_blaster[number-1];
-			if (PlayerPrefs.GetInt("MaxWeapon") < 2) { PlayerPrefs.SetInt("MaxWeapon", 2); };
+			if (PlayerPrefs.GetInt("MaxWeapon") < 2) { PlayerPrefs.SetInt("MaxWeapon", 2); }
 		} else if (nameWithoutNumber == "Rocket") {
 			number = int.Parse(weaponName.Substring(7,1));
 			weapon = weapons.rocket;
 			bullet = bullet_rocket[number-1];
-			if (PlayerPrefs.GetInt("MaxWeapon") < 4) { PlayerPrefs.SetInt("MaxWeapon", 4); };
+			if (PlayerPrefs.GetInt("MaxWeapon") < 4) { PlayerPrefs.SetInt("MaxWeapon", 4); }
 		} else if (nameWithoutNumber == "Railgun") {
 			number = int.Parse(weaponName.Substring(8,1));
 			weapon = weapons.railgun;
 			bullet = bullet_railgun[number-1];
-			if (PlayerPrefs.GetInt("MaxWeapon") < 3) { PlayerPrefs.SetInt("MaxWeapon", 3); };
+			if (PlayerPrefs.GetInt("MaxWeapon") < 3) { PlayerPrefs.SetInt("MaxWeapon", 3); }
 		} else if (nameWithoutNumber == "Minigun") {
 			number = int.Parse(weaponName.Substring(8,1));
 			weapon = weapons.minigun;
 			bullet = bullet_minigun[number-1];
-			if (PlayerPrefs.GetInt("MaxWeapon") < 1) { PlayerPrefs.SetInt("MaxWeapon", 1); };
+			if (PlayerPrefs.GetInt("MaxWeapon") < 1) { PlayerPrefs.SetInt("MaxWeapon", 1); }
 		} else if (nameWithoutNumber == "Laser") {
 			number = int.Parse(weaponName.Substring(6,1));
 			weapon = weapons.laser;
@@ -142,7 +142,7 @@ public class Shooting : MonoBehaviour {
 
 	public void Shoot () { // стреляем
 		// Рокет, Бластер и БФГ - Патронами
-		if (weapon == weapons.bfg || weapon == weapons.blaster || weapon == Shooting.weapons.minigun || weapon == Shooting.weapons.railgun || weapon == Shooting.weapons.rocket) {
+		if (weapon == weapons.bfg || weapon == weapons.blaster || weapon == weapons.minigun || weapon == weapons.railgun || weapon == weapons.rocket) {
 			// цикл для всех дул для стрельбы
 			for (int i = 0; i < allWeapons.Count; i++) {
 				// One pooled bullet per barrel, turned 90 degrees about z from the barrel's
