@@ -12,11 +12,7 @@ public class changeSprite : MonoBehaviour
     Sprite old_spr;
     public bool isTwoSprite;
     bool change;
-    Color white = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-    /// <summary>
-    /// Named black but it is white at half alpha, so it fades the image instead of darkening it.
-    /// </summary>
-    Color black = new Color(1.0f, 1.0f, 1.0f, 0.5f);
+    Color faded = new Color(1.0f, 1.0f, 1.0f, 0.5f);
     public float timer = 0.5f; // таймер смены
 
     void Start()
@@ -37,7 +33,7 @@ public class changeSprite : MonoBehaviour
                 {
                     // A zero-duration tween sets the scale at once.
                     LeanTween.scale(this.gameObject, new Vector3(1.0f, 1.0f, 1.0f), 0.0f);
-                    spriting.color = white;
+                    spriting.color = Color.white;
                 }
                 else
                 {
@@ -52,7 +48,7 @@ public class changeSprite : MonoBehaviour
                 if (!isTwoSprite)
                 {
                     LeanTween.scale(this.gameObject, new Vector3(0.8f, 0.8f, 0.8f), 0.0f);
-                    spriting.color = black;
+                    spriting.color = faded;
                 }
                 else
                 {
