@@ -42,8 +42,7 @@ public class Bullets : MonoBehaviour
     /// </summary>
     public void InstSound(AudioClip sound)
     {
-        GameObject gc = GameObjectPool.Spawn(audioPrefab, transform.position, transform.rotation);
-        AudioSource aud = gc.GetComponent<AudioSource>();
+        AudioSource aud = GameObjectPool.Spawn(audioPrefab, transform.position, transform.rotation).GetComponent<AudioSource>();
         aud.clip = sound;
         if (PlayerPrefs.GetString("Sound") == "yes")
         {

@@ -8,8 +8,7 @@ public class CellForPlatform : MonoBehaviour
     
     private void Awake()
     {
-        Text hold = GetComponent<Text>();
         // Only the android value is shown. ios is not read here.
-        hold.text = android.ToString();
+        GetComponent<Text>().text = android.ToString();
     }
 }
